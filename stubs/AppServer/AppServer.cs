@@ -28,9 +28,9 @@ namespace AppServer
         public static void Main(string[] args)
         {
             int port = int.Parse(args[0]);
-            using (Open(port))
+            using (ServiceHost host = Open(port))
             {
-                Console.WriteLine("AppServer listening on net.tcp://localhost:" + port + "/" + nameof(IAppServerWcf));
+                Console.WriteLine("AppServer listening on " + host.Description.Endpoints[0].Address);
                 System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
             }
         }
