@@ -10,7 +10,8 @@ namespace KNmLisufBD
     /// <summary>
     /// COM-visible bridge that forwards each call to a WCF session channel. Server faults become
     /// COMException with the server text. On some members a communication failure or timeout
-    /// rebuilds the channel, logs in again with the last login input, and retries the call once.
+    /// rebuilds the channel, logs in again with the last login input, and retries the call once;
+    /// after a timeout, EjecutarSQL and AS_ApplyUpdates rebuild and log in but are not retried.
     /// </summary>
     [ComVisible(true),
     ClassInterface(ClassInterfaceType.AutoDual),
@@ -106,15 +107,11 @@ namespace KNmLisufBD
                 }
                 return obj;
             }
-            catch (TimeoutException)
+            catch (TimeoutException e)
             {
+                // The server may already have applied the delta, so it is not sent again.
                 InicializaServer();
-                object obj = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (obj == null)
-                {
-                    return DBNull.Value;
-                }
-                return obj;
+                throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + Message);
             }
             catch (Exception exp)
             {
@@ -527,9 +524,6 @@ namespace KNmLisufBD
             object[] pDataIN3;
             object[] pDataOUT3;
             int result2;
-            object[] pDataIN4;
-            object[] pDataOUT4;
-            int result3;
             try
             {
                 pDataIN2 = (object[])pDataIN;
@@ -549,13 +543,11 @@ namespace KNmLisufBD
                 pDataOUT = pDataOUT3;
                 return result2;
             }
-            catch (TimeoutException)
+            catch (TimeoutException e)
             {
+                // The server may already have run the statement, so it is not sent again.
                 InicializaServer();
-                pDataIN4 = (object[])pDataIN;
-                result3 = com.EjecutarSQL(pDataIN4, out pDataOUT4, out pStError);
-                pDataOUT = pDataOUT4;
-                return result3;
+                throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + "  " + Message);
             }
             catch (Exception exp)
             {

@@ -145,16 +145,24 @@ namespace KNmLisufBD.Tests
             Assert.Equal(0, lisuf.ProgramLogin(new object[] { "user1" }, out _, out _));
 
             Restart();
-            Assert.Equal(1, lisuf.EjecutarSQL(new object[] { "q" }, out object output, out _));
-            Assert.Equal(new object[] { "user1", null, "q" }, (object[])output);
-            Restart();
-            Assert.Equal(1, lisuf.Progreso(new object[] { "p" }, out output, out _));
+            Assert.Equal(1, lisuf.Progreso(new object[] { "p" }, out object output, out _));
             Assert.Equal("user1", ((object[])output)[0]);
             Restart();
             object parameters = new object[] { 1, 2 };
             object owner = null;
             Assert.Null(provider.AS_GetRecords("P1", -1, out int recsOut, 0, "", ref parameters, ref owner));
             Assert.Equal(2, recsOut);
+
+            // Under Mono a lost session is a timeout. SQL and updates that may already have been
+            // run are not sent again; the session is rebuilt for the next call.
+            Restart();
+            var timeout = Assert.Throws<COMException>(() => lisuf.EjecutarSQL(new object[] { "q" }, out _, out _));
+            Assert.EndsWith("por favor ingrese nuevamente", timeout.Message);
+            Assert.Equal(1, lisuf.EjecutarSQL(new object[] { "q" }, out output, out _));
+            Assert.Equal(new object[] { "user1", null, "q" }, (object[])output);
+            Restart();
+            Assert.Throws<COMException>(() => provider.AS_ApplyUpdates("P1", new byte[] { 1 }, -1, out _, ref owner));
+            Assert.Null(provider.AS_GetRecords("P1", -1, out recsOut, 0, "", ref parameters, ref owner));
 
             Assert.Equal(1, lisuf.ProgramLogin(new object[] { "" }, out _, out _));
             Restart();
