@@ -693,14 +693,25 @@ namespace KNmLisufBD
             if (com != null)
             {
                 // Calling Close on a faulted WCF channel throws, so a faulted channel is aborted
-                // instead.
+                // instead, and so is one whose Close fails or times out.
                 if (((ICommunicationObject)com).State == CommunicationState.Faulted)
                 {
                     ((ICommunicationObject)com).Abort();
                 }
                 else
                 {
-                    ((ICommunicationObject)com).Close();
+                    try
+                    {
+                        ((ICommunicationObject)com).Close();
+                    }
+                    catch (CommunicationException)
+                    {
+                        ((ICommunicationObject)com).Abort();
+                    }
+                    catch (TimeoutException)
+                    {
+                        ((ICommunicationObject)com).Abort();
+                    }
                 }
             }
         }
