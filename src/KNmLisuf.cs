@@ -518,16 +518,11 @@ namespace KNmLisufBD
 
         public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError)
         {
-            object[] pDataIN2;
             object[] pDataOUT2;
             int result;
-            object[] pDataIN3;
-            object[] pDataOUT3;
-            int result2;
             try
             {
-                pDataIN2 = (object[])pDataIN;
-                result = com.EjecutarSQL(pDataIN2, out pDataOUT2, out pStError);
+                result = com.EjecutarSQL((object[])pDataIN, out pDataOUT2, out pStError);
                 pDataOUT = pDataOUT2;
                 return result;
             }
@@ -538,10 +533,9 @@ namespace KNmLisufBD
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
-                pDataIN3 = (object[])pDataIN;
-                result2 = com.EjecutarSQL(pDataIN3, out pDataOUT3, out pStError);
-                pDataOUT = pDataOUT3;
-                return result2;
+                result = com.EjecutarSQL((object[])pDataIN, out pDataOUT2, out pStError);
+                pDataOUT = pDataOUT2;
+                return result;
             }
             catch (TimeoutException e)
             {
@@ -617,19 +611,11 @@ namespace KNmLisufBD
 
         public int Progreso(object pDataIn, out object pDataOut, out string pStError)
         {
-            object[] pDataIN;
             object[] pDataOUT;
             int result;
-            object[] pDataIN2;
-            object[] pDataOUT2;
-            int result2;
-            object[] pDataIN3;
-            object[] pDataOUT3;
-            int result3;
             try
             {
-                pDataIN = (object[])pDataIn;
-                result = com.Progreso(pDataIN, out pDataOUT, out pStError);
+                result = com.Progreso((object[])pDataIn, out pDataOUT, out pStError);
                 pDataOut = pDataOUT;
                 return result;
             }
@@ -640,18 +626,16 @@ namespace KNmLisufBD
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
-                pDataIN2 = (object[])pDataIn;
-                result2 = com.Progreso(pDataIN2, out pDataOUT2, out pStError);
-                pDataOut = pDataOUT2;
-                return result2;
+                result = com.Progreso((object[])pDataIn, out pDataOUT, out pStError);
+                pDataOut = pDataOUT;
+                return result;
             }
             catch (TimeoutException)
             {
                 InicializaServer();
-                pDataIN3 = (object[])pDataIn;
-                result3 = com.Progreso(pDataIN3, out pDataOUT3, out pStError);
-                pDataOut = pDataOUT3;
-                return result3;
+                result = com.Progreso((object[])pDataIn, out pDataOUT, out pStError);
+                pDataOut = pDataOUT;
+                return result;
             }
             catch (Exception exp)
             {
