@@ -323,9 +323,8 @@ namespace KNmLisufBD
             try
             {
                 g_data_in = p_data_in;
-                object[] pDataIN = (object[])p_data_in;
                 object[] pDataOUT;
-                int result = com.ProgramLogin(pDataIN, out pDataOUT, out p_txtError);
+                int result = com.ProgramLogin((object[])p_data_in, out pDataOUT, out p_txtError);
                 p_data_out = pDataOUT;
                 return result;
             }
@@ -442,9 +441,8 @@ namespace KNmLisufBD
         {
             try
             {
-                object[] pArrPrograma2 = (object[])pArrPrograma;
                 object[] pDataOUT2;
-                com.BuscarPathProgramaArreglo(pArrPrograma2, pStParams, pStTipUsua, pStCodUsua, out pDataOUT2);
+                com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out pDataOUT2);
                 pDataOUT = pDataOUT2;
             }
             catch (System.ServiceModel.FaultException e)
@@ -469,9 +467,7 @@ namespace KNmLisufBD
         {
             try
             {
-                object[] pDataIN2 = (object[])pDataIN;
-                int result = com.GenerarRMT(pDataIN2);
-                return result;
+                return com.GenerarRMT((object[])pDataIN);
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -495,8 +491,7 @@ namespace KNmLisufBD
         {
             try
             {
-                object[] pDataIN2 = (object[])pDataIN;
-                com.AsignaEmpresa(pDataIN2);
+                com.AsignaEmpresa((object[])pDataIN);
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -553,9 +548,8 @@ namespace KNmLisufBD
         {
             try
             {
-                object[] pDataIN = (object[])pDataIn;
                 object[] pDataOUT;
-                int result = com.Procesar(pDataIN, out pDataOUT, out pStError);
+                int result = com.Procesar((object[])pDataIn, out pDataOUT, out pStError);
                 pDataOut = pDataOUT;
                 return result;
             }
@@ -585,9 +579,8 @@ namespace KNmLisufBD
         {
             try
             {
-                object[] pDataIN = (object[])pDataIn;
                 object[] pDataOUT;
-                int result = com.BorrarSimulacion(pDataIN, out pDataOUT, out pStError);
+                int result = com.BorrarSimulacion((object[])pDataIn, out pDataOUT, out pStError);
                 pDataOut = pDataOUT;
                 return result;
             }
@@ -647,9 +640,8 @@ namespace KNmLisufBD
         {
             try
             {
-                object[] pDataIN = (object[])pDataIn;
                 object[] pDataOUT;
-                int result = com.GenericMethod(pDataIN, out pDataOUT, out pStError);
+                int result = com.GenericMethod((object[])pDataIn, out pDataOUT, out pStError);
                 pDataOut = pDataOUT;
                 return result;
             }
